@@ -154,7 +154,11 @@ public class GameController : MonoBehaviour {
         guicontroller.gameObject.SetActive(false);
         gameplayMissionStatus.gameObject.SetActive(false);
 
-        StartMission();
+        // With TurnOnIntro set, the intro plays first and starts the mission when it ends.
+        if (TurnOnIntro)
+            StartIntro();
+        else
+            StartMission();
 	}
 
     public void StartAfterTurorial()
@@ -263,6 +267,7 @@ public class GameController : MonoBehaviour {
         gameplayMissionStatus.gameObject.SetActive(false);
 
         LoadMission();
+        SetWeather();
         LoadMercenary();
 
         // Outside the tutorial, waves start at once. In the tutorial they start from
@@ -378,7 +383,7 @@ public class GameController : MonoBehaviour {
                 if (EnemyKilled >= EnemyToKill )
                 {
                     StopGame();
-                    StartCoroutine(EndGame());
+                    EndWonMission();
                 }
                 break;
             case GameModeEnum.SurviveMode:
@@ -397,14 +402,14 @@ public class GameController : MonoBehaviour {
                 if (TimeToSurvive <= 0 )
                 {
                     StopGame();
-                    StartCoroutine(EndGame());
+                    EndWonMission();
                 }
                 break;
             case GameModeEnum.KillBoss:
                 if (BossToKill != null && BossToKill.HP <= 0)
                 {
                     StopGame();
-                    StartCoroutine(EndGame());
+                    EndWonMission();
                 }
                 break;
         }
@@ -533,6 +538,15 @@ public class GameController : MonoBehaviour {
         // Blocks the game logic in Update and holds back any later Start until this flag is
         // cleared.
         GameController.isPause = true;
+    }
+
+    // A won mission goes through the outro before the rewards when TurnOnIntro is set.
+    void EndWonMission()
+    {
+        if (TurnOnIntro)
+            StartOutro();
+        else
+            StartCoroutine(EndGame());
     }
 
     // EndGame

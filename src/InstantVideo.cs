@@ -13,7 +13,7 @@ public class InstantVideo : MonoBehaviour, IClickable {
     public float yMoveOffset;
     public bool shown;
     bool isMoving;
-    GameObject targetAnchor;
+    public GameObject targetAnchor;
     public GameObject glow;
     public ShineAdColony Shine;
     public bool canShow;

@@ -82,6 +82,10 @@ public class MissionArmory : MonoBehaviour, IPane
 
     public void PlayMission()
     {
+        // Play stays blocked while FillArmor is still topping the armor up.
+        if(!MenuController.CanPlayMission)
+            return;
+
         // Gun IDs are 1-based and 0 or less means empty. Play needs at least one slot filled.
         if(GunData.GetPrimaryWeapon() <= 0 && GunData.GetSecondaryWeapon() <= 0)
         {
@@ -485,7 +489,7 @@ public class MissionArmory : MonoBehaviour, IPane
         Global.ArmorLv++;
         Global.ArmorMAX += 10;
         upperBarcontroller.UpdateStats();
-        this.StartCoroutine(FillArmor);
+        this.StartCoroutine("FillArmor");
     }
 
 
@@ -517,7 +521,7 @@ public class MissionArmory : MonoBehaviour, IPane
         // popup and this confirm. Otherwise the debit differs from the price shown.
         Unibiller.DebitBalance(CurrencyEnum.NormalCoins.ToString(), (Global.ArmorMAX - Global.Armor)*20 + Global.ArmorLv * 50);
         upperBarcontroller.UpdateStats();
-        this.StartCoroutine(FillArmor);
+        this.StartCoroutine("FillArmor");
     }
 
     IEnumerator FillArmor()
@@ -706,7 +710,7 @@ public class MissionPopup : MonoBehaviour, IPane
         // Any running TypeWriter is stopped first, so reopening restarts the text instead of
         // running two writers into the same TextMesh.
         StopCoroutine("TypeWriter");
-        this.StartCoroutine(TypeWriter);
+        this.StartCoroutine("TypeWriter");
         ShowHideAudio.Play();
 
         return 1;

@@ -7,7 +7,7 @@ public class TurnON : MonoBehaviour {
 	void Start () {
 		// Hides the object at start and shows it again after Time seconds.
 		gameObject.SetActive (false);
-		this.Invoke(TurnOn, Time);
+		this.Invoke("TurnOn", Time);
 	}
 
 	void TurnOn()

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BossController : MonoBehaviour
+{
+    public float HP = 1000;
+}
