@@ -13,9 +13,9 @@ public static class MissionData
     static readonly int[] GoldCoins = { 1, 1, 2, 2, 3, 3, 4 };
     static readonly int[] Kills = { 10, 15, 20, 25, 30, 35, 40 };
     static readonly int[] Seconds = { 30, 40, 50, 60, 70, 80, 90 };
-    static readonly int[] FogChance = { 0, 20, 40, 0, 60, 30, 50 };
+    static readonly int[] FogChance = { 0, 20, 40, 0, 100, 30, 50 };
     static readonly int[] RainChance = { 0, 0, 30, 50, 0, 40, 20 };
-    static readonly int[] SnowChance = { 0, 0, 0, 20, 40, 0, 30 };
+    static readonly int[] SnowChance = { 0, 0, 0, 20, 100, 0, 30 };
 
     public static int GetNormalCoinsReward(GameDifficultyEnum difficulty, int mission)
     {
