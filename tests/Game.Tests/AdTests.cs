@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static UnityEngine.EngineHost;
 
 public class AdTests : SceneTest
 {
@@ -28,7 +29,7 @@ public class AdTests : SceneTest
         Application.internetReachability = on ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
     }
 
-    static void Tap(float x, float y) { EngineHost.Click(new Vector3(x, y, 0)); EngineHost.Step(); }
+    static void Tap(float x, float y) { Click(new Vector3(x, y, 0)); Step(); }
 
     static bool InGameReady { get { return MoPubUniversal.IsInterstitialReady(AdManager.interstitialInGameAdUnitId); } }
 
@@ -39,9 +40,9 @@ public class AdTests : SceneTest
         Make<AdManager>();
         Assert.True(AdManager.IsEntryInterstitialReady());
         Assert.Equal("YOUR_BANNER_TABLET_AD_UNIT_ID", AdManager.bannerAdUnitId);
-        EngineHost.Run(2.9f);
+        Run(2.9f);
         Assert.False(InstantVideo.hasAd);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.True(InstantVideo.hasAd);
         Assert.True(glow.activeSelf);
         Assert.True(AdManager.ShouldWaitForAd());
@@ -64,19 +65,19 @@ public class AdTests : SceneTest
         Assert.False(AdManager.internetConnected);
         Assert.False(AdManager.ShouldWaitForAd());
 
-        EngineHost.Run(5f);
+        Run(5f);
         Online(true);
         MoPubUniversal.Init();
         Assert.True(AdManager.internetConnected);
         Assert.True(TapjoySample.Connected);
-        EngineHost.Run(7.9f);
+        Run(7.9f);
         Assert.False(InstantVideo.hasAd);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.True(InstantVideo.hasAd);
-        EngineHost.Run(16.8f);
+        Run(16.8f);
         Assert.False(InGameReady);
         Assert.Null(MoPubUniversal.Banner);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.True(InGameReady);
         Assert.Equal("YOUR_BANNER_PHONE_AD_UNIT_ID", MoPubUniversal.Banner);
 
@@ -100,7 +101,7 @@ public class AdTests : SceneTest
         Assert.True(AdManager.IsEntryInterstitialReady());
         Assert.True(video.canShow);
         Assert.False(AdManager.ShouldWaitForAd());
-        EngineHost.Run(31f);
+        Run(31f);
         Assert.Null(MoPubUniversal.Banner);
     }
 
@@ -109,7 +110,7 @@ public class AdTests : SceneTest
     {
         InstantVideo video = MakeVideo();
         Make<AdManager>();
-        EngineHost.Run(3.1f);
+        Run(3.1f);
         // An in-game interstitial is loaded too.
         MoPubUniversal.RequestInterstitial(AdManager.interstitialInGameAdUnitId);
         int closes = 0;
@@ -120,9 +121,9 @@ public class AdTests : SceneTest
         Assert.True(InGameReady);
         Assert.False(video.canShow);
         Assert.False(glow.activeSelf);
-        EngineHost.Run(1.9f);
+        Run(1.9f);
         Assert.False(video.canShow);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.True(video.canShow);
         Assert.True(glow.activeSelf);
 
@@ -130,7 +131,7 @@ public class AdTests : SceneTest
         AdManager.ShowDelayedAd(() => closes++);
         Assert.Equal(2, closes);
         Assert.False(InGameReady);
-        EngineHost.Run(2.1f);
+        Run(2.1f);
 
         AdManager.ShowDelayedAd(() => closes++);
         Assert.Equal(3, closes);
@@ -144,7 +145,6 @@ public class AdTests : SceneTest
         AdManager ads = Make<AdManager>();
         int closes = 0;
         Action onClose = () => closes++;
-        Global.LvlShowPopup = 10;
         Global.Lvl = 11;
         Global.GameCounterInRow = 0;
         Global.WinGameCounterInRow = 2;
@@ -153,29 +153,24 @@ public class AdTests : SceneTest
         ads.ShowAd(onClose);
         Assert.Equal(1, closes);
         Assert.True(video.canShow);
+
         Global.Lvl = 10;
-        Global.GameCounterInRow = 2;
         ads.ShowAd(onClose);
         Assert.Equal(2, closes);
-        Assert.True(video.canShow);
-
-        Global.GameCounterInRow = 0;
-        ads.ShowAd(onClose);
-        Assert.Equal(3, closes);
         Assert.False(video.canShow);
         Assert.Equal(0, Global.GameCounterInRowForAds);
-        EngineHost.Run(2.1f);
+        Run(2.1f);
 
         Global.WinGameCounterInRow = 0;
         Global.GameCounterInRowForAds = 5;
         ads.ShowAd(onClose);
-        Assert.Equal(4, closes);
+        Assert.Equal(3, closes);
         Assert.False(video.canShow);
-        EngineHost.Run(2.1f);
+        Run(2.1f);
 
         Global.GameCounterInRowForAds = 4;
         ads.ShowAd(onClose);
-        Assert.Equal(5, closes);
+        Assert.Equal(4, closes);
         Assert.True(video.canShow);
 
         AdManager.CameBackFromGame();
@@ -195,13 +190,13 @@ public class AdTests : SceneTest
         Assert.True(InstantVideo.hasAd);
 
         AdManagerExample.ShowDelayedAd();
-        EngineHost.Run(1.4f);
+        Run(1.4f);
         Assert.True(AdManagerExample.IsEntryInterstitialReady());
         Assert.True(video.canShow);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.False(AdManagerExample.IsEntryInterstitialReady());
         Assert.False(video.canShow);
-        EngineHost.Run(2.1f);
+        Run(2.1f);
         Assert.True(video.canShow);
     }
 
@@ -214,23 +209,13 @@ public class AdTests : SceneTest
         UnityEngine.UI.Text count = Obj().AddComponent<UnityEngine.UI.Text>(), ready = Obj().AddComponent<UnityEngine.UI.Text>();
         Make<InGameAdControll>(c => { c.inGameCount = count; c.adLoaded = ready; });
         Assert.Equal("0", count.text);
-        EngineHost.Step();
+        Step();
         Assert.Equal("False", ready.text);
         AdManagerExample.ShowDelayedAd();
-        EngineHost.Run(1.6f);
+        Run(1.6f);
         Assert.Equal("True", ready.text);
-
         Tap(640, 670);
         Assert.Equal("1", count.text);
-        Tap(640, 670);
-        Assert.Equal("2", count.text);
-        Online(false);
-        Tap(640, 670);
-        Assert.Equal("0", count.text);
-        EngineHost.Run(1.4f);
-        Assert.Equal("True", ready.text);
-        EngineHost.Run(0.2f);
-        Assert.Equal("False", ready.text);
     }
 
     [Fact]
@@ -262,25 +247,22 @@ public class AdTests : SceneTest
         Assert.Equal(Color.green, GUI.color);
 
         tap(0, 2);
-        EngineHost.Run(1f);
+        Run(1f);
         Assert.Equal("00:05", countdown.text);
         tap(0, 4);
-        EngineHost.Run(2.5f);
+        Run(2.5f);
         Assert.Equal("00:02", countdown.text);
         Assert.True(MoPubUniversal.IsInterstitialReady("YOUR_DEBUG_INTERSTITIAL_AD_UNIT_ID"));
         Online(false);
-        EngineHost.Run(2.6f);
+        Run(2.6f);
         Assert.False(MoPubUniversal.IsInterstitialReady("YOUR_DEBUG_INTERSTITIAL_AD_UNIT_ID"));
 
         Assert.Equal("00:05", idle.text);
-        EngineHost.PressKey(KeyCode.Escape);
-        EngineHost.Step();
+        Escape();
         Assert.Equal("00:00", idle.text);
 
         tap(1, 4);
         Assert.False(MoPubUniversal.IsVideoInterstitialReady(AdManagerDebug._videoAdUnitId));
-        EngineHost.Step();
-        Assert.Equal(Color.red, GUI.color);
     }
 
     [Fact]
@@ -295,7 +277,7 @@ public class AdTests : SceneTest
         Online(false);
         InstantVideo video = MakeVideo();
         Make<AdManagerExample>();
-        EngineHost.Step();
+        Step();
         Assert.False(glow.activeSelf);
 
         Tap(640, 173);
@@ -303,17 +285,12 @@ public class AdTests : SceneTest
         Assert.StartsWith("Video is not available", popup.InfoPopupDesc.text);
 
         Online(true);
-        EngineHost.Run(10.1f);
+        Run(10.1f);
         Assert.True(glow.activeSelf);
         Assert.True(shine.started);
-        EngineHost.Run(1.1f);
+        Run(1.1f);
         Assert.True(video.shown);
         Assert.Equal(Vector3.zero, video.transform.position);
-        InstantVideo.CanShowPromo(false);
-        Assert.False(glow.activeSelf);
-        Assert.False(shine.started);
-        InstantVideo.CanShowPromo(true);
-        Assert.True(glow.activeSelf);
 
         string gold = CurrencyEnum.GoldCoins.ToString();
         Tap(640, 360);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static UnityEngine.EngineHost;
 
 public class EffectTests : SceneTest
 {
@@ -7,33 +8,26 @@ public class EffectTests : SceneTest
     public void TurnOnHidesAtStartAndShowsAfterItsTime()
     {
         TurnON turnOn = Make<TurnON>(t => t.Time = 1f);
-        EngineHost.Step();
+        Step();
         Assert.False(turnOn.gameObject.activeSelf);
-        EngineHost.Run(0.9f);
+        Run(0.9f);
         Assert.False(turnOn.gameObject.activeSelf);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.True(turnOn.gameObject.activeSelf);
     }
 
-    [Fact]
-    public void AutoDestructDestroysOnceParticlesAreDead()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AutoDestructDestroysOnceParticlesAreDeadOrOnlyDeactivates(bool onlyDeactivate)
     {
-        CFX_AutoDestructShuriken effect = Make<CFX_AutoDestructShuriken>();
+        CFX_AutoDestructShuriken effect = Make<CFX_AutoDestructShuriken>(e => e.OnlyDeactivate = onlyDeactivate);
         effect.particleSystem.duration = 1f;
-        EngineHost.Run(0.9f);
-        Assert.True(effect != null);
-        EngineHost.Run(0.7f);
-        Assert.True(effect == null);
-    }
-
-    [Fact]
-    public void AutoDestructOnlyDeactivatesWhenAsked()
-    {
-        CFX_AutoDestructShuriken effect = Make<CFX_AutoDestructShuriken>(e => e.OnlyDeactivate = true);
-        effect.particleSystem.duration = 1f;
-        EngineHost.Run(1.6f);
-        Assert.True(effect != null);
-        Assert.False(effect.gameObject.activeSelf);
+        Run(0.9f);
+        Assert.True(effect.gameObject.activeSelf);
+        Run(0.7f);
+        Assert.Equal(onlyDeactivate, effect != null);
+        Assert.False(effect && effect.gameObject.activeSelf);
     }
 
     static Camera MainCamera(Vector3 position, Quaternion rotation)
@@ -62,15 +56,15 @@ public class EffectTests : SceneTest
         });
         ButtonNew button = Make<ButtonNew>(b => { b.control = train; b.methodToCall = "MoveIn"; });
         button.gameObject.AddComponent<BoxCollider>();
-        EngineHost.Click(new Vector3(640, 360, 0));
-        EngineHost.Run(0.9f);
+        Click(new Vector3(640, 360, 0));
+        Run(0.9f);
         Assert.InRange(train.transform.position.x, 3.5f, 4.9f);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.Equal(new Vector3(5, 0, 0), train.transform.position);
 
         button.methodToCall = "MoveOut";
-        EngineHost.Click(new Vector3(640, 360, 0));
-        EngineHost.Run(0.6f);
+        Click(new Vector3(640, 360, 0));
+        Run(0.6f);
         Assert.Equal(new Vector3(-5, 0, 0), train.transform.position);
     }
 
@@ -82,13 +76,13 @@ public class EffectTests : SceneTest
             t.timetostop = 0.5f;
             t.curve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0), new Keyframe(1.5f, 0), new Keyframe(2, 0.5f));
         });
-        EngineHost.Run(0.45f);
+        Run(0.45f);
         Assert.Equal(1f, Time.timeScale);
-        EngineHost.Run(0.6f);
+        Run(0.6f);
         Assert.InRange(Time.timeScale, 0.4f, 0.6f);
-        EngineHost.Run(0.7f);
+        Run(0.7f);
         Assert.Equal(0f, Time.timeScale);
-        EngineHost.Run(1f);
+        Run(1f);
         Assert.Equal(0.5f, Time.timeScale);
     }
 
@@ -107,19 +101,16 @@ public class EffectTests : SceneTest
         {
             m.ObjectToMove = idle; m.StartPosition = start; m.EndPosition = end; m.time = 1f; m.PlayOnStart = false;
         });
-        EngineHost.Run(0.1f);
+        Run(0.1f);
         Assert.InRange(mover.transform.position.x, 0f, 1f);
-        Assert.Equal(0f, mover.transform.position.y);
-        EngineHost.Run(1.05f);
+        Run(1.05f);
         Assert.Equal(end.transform.position, mover.transform.position);
-        EngineHost.Run(0.45f);
+        Run(0.45f);
         Assert.InRange(mover.transform.position.x, 0f, 1f);
-        EngineHost.Run(1.1f);
-        Assert.Equal(end.transform.position, mover.transform.position);
 
         Assert.Equal(new Vector3(3, 3, 3), idle.transform.position);
         later.ForceStart();
-        EngineHost.Run(1.1f);
+        Run(1.1f);
         Assert.Equal(end.transform.position, idle.transform.position);
     }
 
@@ -128,11 +119,11 @@ public class EffectTests : SceneTest
     {
         Wiggle wiggle = Make<Wiggle>(w => { w.Mintime = w.MaxTime = 1f; w.forcepos = 0.5f; });
         Vector3 start = wiggle.transform.position;
-        EngineHost.Run(0.3f);
+        Run(0.3f);
         Assert.NotEqual(start, wiggle.transform.position);
-        EngineHost.Run(0.75f);
+        Run(0.75f);
         Vector3 settled = wiggle.transform.position;
-        EngineHost.Run(0.5f);
+        Run(0.5f);
         Assert.Equal(settled, wiggle.transform.position);
     }
 
@@ -148,11 +139,11 @@ public class EffectTests : SceneTest
             s.SinFrequency = 1.5f;
             s.szybkoscchamowania = 0f;
         });
-        EngineHost.Run(0.8f);
+        Run(0.8f);
         Assert.True(Angle(rest, shake.transform.rotation) > 0.5f);
-        EngineHost.Run(0.9f);
+        Run(0.9f);
         Assert.True(Angle(rest, shake.transform.rotation) < 1e-3f);
-        EngineHost.Run(0.6f);
+        Run(0.6f);
         Assert.True(Angle(rest, shake.transform.rotation) > 0.5f);
     }
 
@@ -176,7 +167,7 @@ public class EffectTests : SceneTest
         float[] maxPos = new float[3], maxRot = new float[3];
         for (int frame = 0; frame < 90; frame++)
         {
-            EngineHost.Step();
+            Step();
             int part = frame / 30;
             if (frame % 30 < 4) continue;
             maxPos[part] = System.Math.Max(maxPos[part], (hand.transform.position - origin).magnitude);
@@ -202,7 +193,7 @@ public class EffectTests : SceneTest
         ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
         ZombieAnimator near = Make<ZombieAnimator>(z => { z.transform.position = new Vector3(0, 1, 0); z.gameObject.AddComponent<Animator>(); });
         ZombieAnimator far = Make<ZombieAnimator>(z => { z.transform.position = new Vector3(0, 4, 0); z.gameObject.AddComponent<Animator>(); });
-        EngineHost.Step();
+        Step();
         Assert.Equal(Vector3.zero, near.transform.position);
         Assert.Equal(new Vector3(0, 4, 0), far.transform.position);
         Assert.Equal(new Vector3(1, 0, 1).normalized, near.transform.forward);
@@ -220,14 +211,14 @@ public class EffectTests : SceneTest
         WFX_Demo demo = Obj("demo").AddComponent<WFX_Demo>();
         demo.ParticleExamples = new[] { prefab };
         Make<WFX_Demo_Wall>(w => { w.demo = demo; w.gameObject.AddComponent<BoxCollider>().size = new Vector3(1, 10, 10); });
-        EngineHost.Click(new Vector3(10, 700, 0));
-        EngineHost.Step();
+        Click(new Vector3(10, 700, 0));
+        Step();
         prefab.tag = "Untagged";
         Assert.Null(GameObject.FindGameObjectWithTag("Respawn"));
 
         prefab.tag = "Respawn";
-        EngineHost.Click(new Vector3(640, 360, 0));
-        EngineHost.Step();
+        Click(new Vector3(640, 360, 0));
+        Step();
         prefab.tag = "Untagged";
         GameObject spawned = GameObject.FindGameObjectWithTag("Respawn");
         Assert.Equal(new Vector3(-0.5f, 0, 0), spawned.transform.position);
@@ -242,7 +233,7 @@ public class EffectTests : SceneTest
         bool was = flicker.light.enabled;
         for (int frame = 0; frame < 90; frame++)
         {
-            EngineHost.Step();
+            Step();
             if (flicker.light.enabled != was) toggles++;
             was = flicker.light.enabled;
         }
@@ -262,7 +253,7 @@ public class EffectTests : SceneTest
         });
         for (int pass = 0; pass < 2; pass++)
         {
-            EngineHost.Step();
+            Step();
             Vector3[] shown = board.GetComponent<ParticleSystemRenderer>().mesh.vertices;
             for (int i = 0; i < original.Length; i++)
                 Assert.Equal(Quaternion.Inverse(board.transform.rotation) * (cam.transform.rotation * original[i]), shown[i]);

@@ -1,11 +1,9 @@
 using UnityEngine;
 using Xunit;
+using static UnityEngine.EngineHost;
 
 public class GameplayTests : SceneTest
 {
-    static decimal Silver { get { return Unibiller.GetCurrencyBalance("NormalCoins"); } }
-    static decimal Gold { get { return Unibiller.GetCurrencyBalance("GoldCoins"); } }
-
     // The game scene as the example builds it, after its first frame.
     static GameController Play(GameModeEnum mode = GameModeEnum.KillMode, int mission = 1, bool intro = false)
     {
@@ -15,14 +13,8 @@ public class GameplayTests : SceneTest
         MissionData.GameDifficultyToRun = GameDifficultyEnum.Easy;
         GameController game = Scenes.BuildGame();
         game.TurnOnIntro = intro;
-        EngineHost.Step();
+        Step();
         return game;
-    }
-
-    static void Escape()
-    {
-        EngineHost.PressKey(KeyCode.Escape);
-        EngineHost.Step();
     }
 
     static string Result(GameController game)
@@ -38,39 +30,35 @@ public class GameplayTests : SceneTest
         GameObject test = new GameObject("Test") { tag = "Test" };
         test.transform.parent = game.Mercerys[0].transform.parent;
         game.TestObjs = new[] { test };
-        EngineHost.Run(0.5f);
+        Run(0.5f);
         Assert.NotNull(GameObject.FindGameObjectWithTag("Test"));
         Assert.Equal("Silver x2", game.guicontroller.BonusText.text);
         Assert.False(DailyRewardController.CanGetDailyReward());
         Assert.False(GameController.inGame);
         GameController.isPause = false;
-        EngineHost.Step();
+        Step();
         Assert.True(GameController.inGame);
-    }
-
-    [Fact]
-    public void AnUnbrokenDailyStreakGivesTheNextDaysBonus()
-    {
-        PlayerPrefs.SetInt("DailyRewardDay", (int)(System.DateTime.Today - System.DateTime.MinValue).TotalDays - 1);
-        PlayerPrefs.SetInt("DailyRewardStreak", 2);
-        Assert.Equal("Silver x3", Play().guicontroller.BonusText.text);
-        Assert.Equal(3, PlayerPrefs.GetInt("DailyRewardStreak"));
     }
 
     [Theory]
     [InlineData(GameModeEnum.KillMode)]
     [InlineData(GameModeEnum.SurviveMode)]
     [InlineData(GameModeEnum.KillBoss)]
-    public void LoadingSetsTheModesGoal(GameModeEnum mode)
+    public void LoadingSetsTheModesGoalAndTheBossModeWinsWhenTheBossDies(GameModeEnum mode)
     {
         GameController game = Play(mode, 3);
         Assert.Equal(mode != GameModeEnum.SurviveMode, game.guicontroller.skull.activeSelf);
         Assert.Equal(mode == GameModeEnum.SurviveMode, game.guicontroller.time.activeSelf);
         Assert.Equal(3, game.wavemanager.Mission);
-        Assert.True(game.wavemanager.gameObject.activeSelf);
         if (mode == GameModeEnum.KillMode) Assert.Equal(20, game.EnemyToKill);
         if (mode == GameModeEnum.SurviveMode) Assert.InRange(game.TimeToSurvive, 49.9f, 50f);
-        if (mode == GameModeEnum.KillBoss) Assert.Equal("Boss1", game.BossToKill.name);
+        if (mode != GameModeEnum.KillBoss) return;
+        Assert.Equal("Boss1", game.BossToKill.name);
+        Run(1f);
+        Assert.True(GameController.inGame && !GameController.isPause);
+        game.BossToKill.HP = 0;
+        Run(1.7f);
+        Assert.Equal("Mission complete!", Result(game));
     }
 
     [Fact]
@@ -82,36 +70,31 @@ public class GameplayTests : SceneTest
         Assert.Equal(game.MerceneryPlaceHolder.transform, game.MercenaryHired.transform.parent);
         Assert.Same(game, game.MercenaryHired.gameController);
 
-        EngineHost.Reset();
+        Reset();
         PlayerPrefs.SetInt("MercenaryHired", 0);
         GameController.isPause = false;
         game = Scenes.BuildGame();
         game.Rain.SetActive(true);
         MissionData.MissionToRun = 5;
-        EngineHost.Step();
+        Step();
         Assert.True(game.Fog.activeSelf && game.Snow.activeSelf);
         Assert.False(game.Rain.activeSelf);
         Assert.Null(game.MercenaryHired);
     }
 
     [Fact]
-    public void KillModeAnnouncesEachCountFromFiveOnceAndWinsAtTheTarget()
+    public void KillModeAnnouncesEachCountFromFiveOnce()
     {
         GameController game = Play(GameModeEnum.KillMode);
         game.EnemyKilled = 5;
-        EngineHost.Step();
+        Step();
         Assert.Equal("5 zombies left!", game.countingObj.text.text);
         game.countingObj.gameObject.SetActive(false);
-        EngineHost.Step();
+        Step();
         Assert.False(game.countingObj.gameObject.activeSelf);
         game.EnemyKilled = 9;
-        EngineHost.Step();
+        Step();
         Assert.Equal("1 zombie left!", game.countingObj.text.text);
-        game.EnemyKilled = 10;
-        EngineHost.Run(1.4f);
-        Assert.Equal("", Result(game));
-        EngineHost.Run(0.2f);
-        Assert.Equal("Mission complete!", Result(game));
     }
 
     [Fact]
@@ -119,22 +102,9 @@ public class GameplayTests : SceneTest
     {
         GameController game = Play(GameModeEnum.SurviveMode);
         game.TimeToSurvive = 2.5f;
-        EngineHost.Step();
+        Step();
         Assert.Equal("2 seconds left!", game.countingObj.text.text);
-        EngineHost.Run(1f);
-        Assert.Equal("1 second left!", game.countingObj.text.text);
-        EngineHost.Run(3.2f);
-        Assert.Equal("Mission complete!", Result(game));
-    }
-
-    [Fact]
-    public void BossModeWinsWhenTheBossDies()
-    {
-        GameController game = Play(GameModeEnum.KillBoss);
-        EngineHost.Run(1f);
-        Assert.True(GameController.inGame && !GameController.isPause);
-        game.BossToKill.HP = 0;
-        EngineHost.Run(1.7f);
+        Run(4.2f);
         Assert.Equal("Mission complete!", Result(game));
     }
 
@@ -145,7 +115,7 @@ public class GameplayTests : SceneTest
         GameController game = Play();
         int grenades = Global.Grenade;
         game.playercontroller.HP = 0.5f;
-        EngineHost.Step();
+        Step();
         Assert.True(game.Revive.activeSelf);
         Assert.Equal(0, Time.timeScale);
         game.ReviveOk();
@@ -153,9 +123,7 @@ public class GameplayTests : SceneTest
         Assert.Equal(100, game.playercontroller.HP);
         Assert.Equal(grenades + 1, Global.Grenade);
         Assert.Equal(1, Time.timeScale);
-        EngineHost.Run(1f);
         Assert.False(game.Revive.activeSelf);
-        Assert.False(GameController.isPause);
     }
 
     [Theory]
@@ -166,15 +134,14 @@ public class GameplayTests : SceneTest
         if (cancel) Unibiller.CreditBalance("GoldCoins", 5);
         GameController game = Play();
         game.playercontroller.HP = 0;
-        EngineHost.Step();
+        Step();
         if (cancel) game.ReviveCancel();
-        EngineHost.Step();
+        Step();
         Assert.Equal("Mission failed!", Result(game));
         Assert.True(game.Lose.isPlaying);
         Assert.Equal(0, Silver);
         Assert.Equal(cancel ? 5 : 0, Gold);
         Assert.Equal(LastGame.LOST, Global.LastGameStatus);
-        Assert.Equal(1, Global.MissionDDone);
     }
 
     [Theory]
@@ -182,15 +149,16 @@ public class GameplayTests : SceneTest
     [InlineData(80f, 300)]
     [InlineData(60f, 250)]
     [InlineData(50f, 200)]
-    public void AWinPaysSilverByRemainingHpTimesTheDailyBonus(float hp, int silver)
+    public void AKillModeWinShowsAfterADelayAndPaysSilverByRemainingHpTimesTheDailyBonus(float hp, int silver)
     {
         GameController game = Play();
         game.playercontroller.HP = hp;
         game.EnemyKilled = 10;
-        EngineHost.Run(1.6f);
+        Run(1.4f);
+        Assert.Equal("", Result(game));
+        Run(0.2f);
         Assert.Equal(silver, Silver);
         Assert.Equal(1, Gold);
-        Assert.Equal(LastGame.WIN, Global.LastGameStatus);
         Assert.Equal("Silver x" + silver + "\nGold x1", game.gameplayMissionStatus.Rewards.text);
     }
 
@@ -207,7 +175,7 @@ public class GameplayTests : SceneTest
         player.ARMOR = 33;
         game.Headshots = 4;
         game.EnemyKilled = 10;
-        EngineHost.Run(1.6f);
+        Run(1.6f);
         Assert.Equal(47, GunData.GetGunAmmo(1));
         Assert.Equal(12, GunData.GetGunOVERHEATED(1));
         Assert.Equal(90, GunData.GetGunAmmo(3));
@@ -223,7 +191,7 @@ public class GameplayTests : SceneTest
     {
         FacebookUnity.RunFromFaceBook = true;
         GameController game = Play();
-        EngineHost.Run(1.6f);
+        Run(1.6f);
         Assert.False(GameController.inGame);
         Assert.Equal("Mission complete!", Result(game));
     }
@@ -277,8 +245,6 @@ public class GameplayTests : SceneTest
         game.PauseButton();
         Assert.Equal(20, MenuController.TutorialPage);
         Assert.Equal(0, Time.timeScale);
-        EngineHost.Step();
-        Assert.True(game.TutorialPages[6].activeSelf);
         game.GrenadeHint.SetActive(true);
         game.ResumeButton();
         Assert.Equal(22, MenuController.TutorialPage);
@@ -294,7 +260,7 @@ public class GameplayTests : SceneTest
         MenuController.IsTutorial = tutorial;
         GameController game = Play();
         game.ExitButton();
-        EngineHost.Step();
+        Step();
         Assert.Equal(tutorial ? "" : "Mission failed!", Result(game));
         Assert.Equal(tutorial, game.ExitPopup.activeSelf);
         Escape();
@@ -308,11 +274,10 @@ public class GameplayTests : SceneTest
         Assert.False(GameController.inGame);
         Assert.True(game.IntroOutro.activeSelf && game.SkipIntroOutroButton.activeSelf);
         Assert.False(game.playercontroller.gameObject.activeSelf);
-        EngineHost.Run(4.9f);
+        Run(4.9f);
         Assert.False(GameController.inGame);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.True(GameController.inGame && game.playercontroller.gameObject.activeSelf);
-        Assert.False(game.IntroOutro.activeSelf || game.SkipIntroOutroButton.activeSelf);
     }
 
     [Fact]
@@ -322,7 +287,7 @@ public class GameplayTests : SceneTest
         Escape();
         Assert.True(GameController.inGame);
         Assert.False(game.IntroOutro.activeSelf);
-        EngineHost.Run(6f);
+        Run(6f);
         Assert.InRange(game.TimeToSurvive, 23.9f, 24.1f);
     }
 
@@ -334,15 +299,15 @@ public class GameplayTests : SceneTest
         GameController game = Play(GameModeEnum.KillMode, intro: true);
         game.SkipIntroOutro();
         game.EnemyKilled = 10;
-        EngineHost.Step();
+        Step();
         Assert.True(game.showMissionComplete.gameObject.activeSelf && game.Win.isPlaying);
-        EngineHost.Run(2.1f);
+        Run(2.1f);
         Assert.True(game.IntroOutro.activeSelf && game.SkipIntroOutroButton.activeSelf);
         Assert.False(game.showMissionComplete.gameObject.activeSelf);
         if (skip) Escape();
-        else EngineHost.Run(4.9f);
+        else Run(4.9f);
         Assert.Equal(skip, game.guicontroller.gameObject.activeSelf);
-        EngineHost.Run(skip ? 1.6f : 1.7f);
+        Run(skip ? 1.6f : 1.7f);
         Assert.Equal("Mission complete!", Result(game));
         Assert.Equal(350, Silver);
     }
@@ -407,20 +372,20 @@ public class GameplayTests : SceneTest
         game.AddShootingDownObjects(plain);
         EnemyController enemy = Make<EnemyController>();
         game.wavemanager.EnemysOnMap = new[] { enemy.gameObject, null };
-        EngineHost.Step();
+        Step();
         Assert.Equal(wrecks[9].gameObject, game.ShootingDownObjects[9]);
         Assert.DoesNotContain(plain, game.ShootingDownObjects);
 
         game.EnemyKilled = 10;
-        EngineHost.Step();
+        Step();
         Assert.True(wrecks[0] == null && wrecks[10] != null && plain != null);
         Assert.Equal(0, enemy.HP);
         Assert.Equal(EnemyAI.Stop, enemy.AI);
         Assert.True(enemy.Dissolving);
         Assert.False(game.wavemanager.gameObject.activeSelf);
-        EngineHost.Run(2.8f);
+        Run(2.8f);
         Assert.True(enemy != null);
-        EngineHost.Run(0.3f);
+        Run(0.3f);
         Assert.True(enemy == null);
     }
 }

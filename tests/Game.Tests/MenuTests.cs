@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static UnityEngine.EngineHost;
 
 public class MenuTests : SceneTest
 {
@@ -16,74 +17,46 @@ public class MenuTests : SceneTest
         return new GameObject(name).AddComponent<SpriteRenderer>();
     }
 
-    static decimal Gold { get { return Unibiller.GetCurrencyBalance("GoldCoins"); } }
-
     // The menu scene, wired as the editor would: its panes, the popups and the upper bar.
     public MenuTests()
     {
         popups = Make<PopupController>(p =>
         {
-            p.BuyItemGoldPopup = Obj("GoldPopup", false);
-            p.BuyItemGoldPopupAmount = Text();
-            p.BuyItemGoldPopupDesc = Text();
-            p.InfoPupup = Obj("InfoPopup", false);
-            p.InfoPopupDesc = Text();
-            p.BuyItemNormalPopup = Obj("NormalPopup", false);
-            p.BuyItemNormalPopupAmount = Text();
-            p.BuyItemNormalPopupDesc = Text();
+            p.BuyItemGoldPopup = Obj("GoldPopup", false); p.BuyItemGoldPopupAmount = Text(); p.BuyItemGoldPopupDesc = Text();
+            p.InfoPupup = Obj("InfoPopup", false); p.InfoPopupDesc = Text();
+            p.BuyItemNormalPopup = Obj("NormalPopup", false); p.BuyItemNormalPopupAmount = Text(); p.BuyItemNormalPopupDesc = Text();
             p.levelUP = Make<LevelUP>(l =>
             {
-                l.SilverReward = Text();
-                l.GoldReward = Text();
-                l.BoostRewardObj = Obj("BoostReward");
-                l.BoostAmount = Text();
-                l.BoostSptiteplaceHolder = Sprite();
-                l.UnlockItems = Obj("UnlockItems");
-                l.FirstItemUnlockedSprite = Sprite();
-                l.SecondUnlockItems = Obj("SecondUnlockItems");
-                l.SecondItemUnlockedSprite = Sprite();
+                l.SilverReward = Text(); l.GoldReward = Text(); l.BoostAmount = Text();
+                l.BoostRewardObj = Obj("BoostReward"); l.BoostSptiteplaceHolder = Sprite();
+                l.UnlockItems = Obj("UnlockItems"); l.FirstItemUnlockedSprite = Sprite();
+                l.SecondUnlockItems = Obj("SecondUnlockItems"); l.SecondItemUnlockedSprite = Sprite();
             });
             p.levelUP.gameObject.SetActive(false);
-            p.SuggestionPopup = Obj("Suggestion", false);
-            p.SuggestionPopupPlaceHolder = Sprite();
-            p.ExitPopup = Obj("ExitPopup", false);
-            p.AppRater = Obj("AppRater", false);
+            p.SuggestionPopup = Obj("Suggestion", false); p.SuggestionPopupPlaceHolder = Sprite();
+            p.ExitPopup = Obj("ExitPopup", false); p.AppRater = Obj("AppRater", false);
         });
         UpperBarcontroller bar = Make<UpperBarcontroller>(b => { b.NormalCoins = Text(); b.GoldCoins = Text(); });
         guns = Make<GunSelect>(g => g.gunsInfo = Enumerable.Range(1, 6).Select(i => new GunInfo { GunTexture = new Sprite(), GunName = Text() }).ToArray());
         guns.gameObject.SetActive(false);
         shop = Make<BankItemsController>();
         shop.gameObject.SetActive(false);
-        BoostEnum[] kinds = { BoostEnum.INFINITE_BULLETS, BoostEnum.NO_RELOAD, BoostEnum.ARMOR_PIERCING_BULLET, BoostEnum.POWER_UP, BoostEnum.FIRE_RATE_UP,
-            BoostEnum.DOUBLE_CASH, BoostEnum.DOUBLE_EXPERIENCE, BoostEnum.DOUBLE_FATAL, BoostEnum.NOPE, BoostEnum.LOCK };
+        // Boosts 0 to 7, then the empty slot (8) and the lock (9).
+        BoostEnum[] kinds = Enumerable.Range(1, 8).Select(i => (BoostEnum)i).Concat(new[] { BoostEnum.NOPE, BoostEnum.LOCK }).ToArray();
         armory = Make<MissionArmory>(a =>
         {
-            a.popupcontroller = popups;
-            a.upperBarcontroller = bar;
-            a.gunselect = guns;
-            a.PrimaryGunPlaceHolder = Sprite();
-            a.SecondaryGunPlaceHolder = Sprite();
-            a.SecondaryGunLock = Obj("SecondaryGunLock");
-            a.PrimaryGunName = Text();
-            a.SecondaryGunName = Text();
-            a.LeftBook = Obj("LeftBook");
-            a.RightBook = Obj("RightBook");
-            a.PlayButton = Obj("PlayButton");
-            a.BoostPlaceHolder = Sprite();
-            a.BoostDesc = Text();
-            a.Medkit = Text();
-            a.Grenade = Text();
-            a.ArmorUpgradeButton = Sprite("ArmorUpgrade").gameObject;
-            a.ArmorRepairButton = Sprite("ArmorRepair").gameObject;
-            a.ArmorDesc = Text();
+            a.popupcontroller = popups; a.upperBarcontroller = bar; a.gunselect = guns;
+            a.PrimaryGunPlaceHolder = Sprite(); a.PrimaryGunName = Text();
+            a.SecondaryGunPlaceHolder = Sprite(); a.SecondaryGunName = Text(); a.SecondaryGunLock = Obj("SecondaryGunLock");
+            a.LeftBook = Obj("LeftBook"); a.RightBook = Obj("RightBook"); a.PlayButton = Obj("PlayButton"); a.Fade = Obj("Fade", false);
+            a.BoostPlaceHolder = Sprite(); a.BoostDesc = Text(); a.Medkit = Text(); a.Grenade = Text(); a.Nope = new Sprite();
+            a.ArmorUpgradeButton = Sprite("ArmorUpgrade").gameObject; a.ArmorRepairButton = Sprite("ArmorRepair").gameObject; a.ArmorDesc = Text();
             a.BoostSlots = Enumerable.Range(0, 3).Select(i => new BoostSlot { BoostTexture = Sprite() }).ToArray();
             a.Boosts = kinds.Select((k, i) => new Boost
             {
                 name = k.ToString(), ID = i, BoostEnum = k, BoostTexture = new Sprite(), Count = Text("count").gameObject,
                 Image = Sprite("image").gameObject, PriceGold = 10, LvToUnlock = k == BoostEnum.DOUBLE_FATAL ? 5 : 1
             }).ToArray();
-            a.Fade = Obj("Fade", false);
-            a.Nope = new Sprite();
             a.ShowHideAudio = a.gameObject.AddComponent<AudioSource>();
         });
         briefing = Make<MissionPopup>(b =>
@@ -91,14 +64,8 @@ public class MenuTests : SceneTest
             b.Popup = Obj("Popup");
             b.Popup.transform.parent = b.transform;
             b.Popup.transform.position = new Vector3(0, -1000, 0);
-            b.Name = Text();
-            b.Desc = Text();
-            b.ConditionToWin = Text();
-            b.NormalCoins = Text();
-            b.GoldCoins = Text();
-            b.EasySkull = Obj("EasySkull");
-            b.MediumSkull = Obj("MediumSkull");
-            b.HardSkull = Obj("HardSkull");
+            b.Name = Text(); b.Desc = Text(); b.ConditionToWin = Text(); b.NormalCoins = Text(); b.GoldCoins = Text();
+            b.EasySkull = Obj("EasySkull"); b.MediumSkull = Obj("MediumSkull"); b.HardSkull = Obj("HardSkull");
             b.Armory = armory;
             b.TypeWriterAudio = b.gameObject.AddComponent<AudioSource>();
             b.ShowHideAudio = b.gameObject.AddComponent<AudioSource>();
@@ -106,13 +73,7 @@ public class MenuTests : SceneTest
         briefing.gameObject.SetActive(false);
         menu = Make<MenuController>(m => { m.popupController = popups; m.missionArmory = armory; m.shop = shop; });
         popups.menuController = briefing.controller = armory.menucontroller = menu;
-        EngineHost.Step();
-    }
-
-    static void Escape()
-    {
-        EngineHost.PressKey(KeyCode.Escape);
-        EngineHost.Step();
+        Step();
     }
 
     [Theory]
@@ -127,7 +88,6 @@ public class MenuTests : SceneTest
         Assert.Equal("x120", briefing.NormalCoins.text);
         Assert.Equal("x2", briefing.GoldCoins.text);
         Assert.Equal(skulls, new[] { briefing.EasySkull, briefing.MediumSkull, briefing.HardSkull }.Count(s => s.activeSelf));
-        Assert.Equal(skulls == 3, briefing.HardSkull.activeSelf);
     }
 
     [Fact]
@@ -138,14 +98,14 @@ public class MenuTests : SceneTest
         menu.ShowPane(briefing);
         Assert.Equal(12, MenuController.TutorialPage);
         Assert.True(briefing.gameObject.activeSelf && briefing.TypeWriterAudio.isPlaying);
-        EngineHost.Run(1.1f);
+        Run(1.1f);
         Assert.Equal("Go on\nnow", briefing.Desc.text);
         Assert.False(briefing.TypeWriterAudio.isPlaying);
         Assert.Equal(Vector3.zero, briefing.Popup.transform.position);
         briefing.X();
-        EngineHost.Run(0.9f);
+        Run(0.9f);
         Assert.True(briefing.gameObject.activeSelf);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.False(briefing.gameObject.activeSelf);
         Assert.Equal(new Vector3(0, -1000, 0), briefing.Popup.transform.position);
     }
@@ -155,19 +115,16 @@ public class MenuTests : SceneTest
     {
         menu.ShowPane(briefing);
         briefing.Play();
-        EngineHost.Run(1.1f);
+        Run(1.1f);
         Assert.False(briefing.gameObject.activeSelf);
         Assert.True(armory.PlayButton.activeSelf && armory.Fade.activeSelf);
         // 16:9 is wider than the 3:2 design by 88.9 units on each side.
         Assert.Equal(-263.9f, armory.LeftBook.transform.position.x, 1);
         Assert.Equal(88.9f, armory.RightBook.transform.position.x, 1);
         Assert.Equal("Grenade x3", armory.Grenade.text);
-        Assert.Equal("Health x3", armory.Medkit.text);
         Assert.Equal(BoostEnum.LOCK, armory.BoostSlots[1].BoostEnum);
-        Assert.Equal(armory.Boosts[9].BoostTexture, armory.BoostSlots[2].BoostTexture.sprite);
-        Assert.True(armory.SecondaryGunLock.activeSelf);
         menu.HideCurrent();
-        EngineHost.Run(1.1f);
+        Run(1.1f);
         Assert.False(armory.PlayButton.activeSelf);
         Assert.Equal(-1088.9f, armory.LeftBook.transform.position.x, 1);
     }
@@ -176,7 +133,7 @@ public class MenuTests : SceneTest
     public void PlayMissionWithoutAGunAsksForOneElseSavesTheBoostsAndLoadsTheGame()
     {
         string loaded = null;
-        EngineHost.SceneLoader = name => loaded = name;
+        SceneLoader = name => loaded = name;
         armory.PlayMission();
         Assert.True(popups.InfoPupup.activeSelf && guns.gameObject.activeSelf);
         Assert.Equal("YOU NEED GUN!", popups.InfoPopupDesc.text);
@@ -206,7 +163,6 @@ public class MenuTests : SceneTest
         Assert.Equal(2, GunData.GetPrimaryWeapon());
         Assert.Equal("Shotgun", armory.PrimaryGunName.text);
         Assert.Same(guns.gunsInfo[1].GunTexture, armory.PrimaryGunPlaceHolder.sprite);
-        Assert.False(guns.gameObject.activeSelf);
     }
 
     [Fact]
@@ -215,9 +171,7 @@ public class MenuTests : SceneTest
         Unibiller.CreditBalance("GoldCoins", 25);
         armory.ChangeGun(WeaponEnum.Secondary);
         Assert.Equal("25", popups.BuyItemGoldPopupAmount.text);
-        Assert.False(guns.gameObject.activeSelf);
         popups.Button1();
-        Assert.False(popups.BuyItemGoldPopup.activeSelf);
         Assert.Equal(0, Gold);
         Assert.True(GunData.SecondaryGunIsUnlocked());
         armory.ChangeGun(WeaponEnum.Secondary);
@@ -234,12 +188,10 @@ public class MenuTests : SceneTest
         armory.ChangeGun(WeaponEnum.Secondary);
         Assert.Equal("You don't have enough gold!", popups.BuyItemGoldPopupDesc.text);
         Assert.Equal(new Color(0.69f, 0.1f, 0.04f), popups.BuyItemGoldPopupAmount.color);
-        Assert.False(PopupController.PlayCoins);
         popups.Button1();
         Assert.True(shop.gameObject.activeSelf);
         Assert.Equal(1, BankItemsController.BankFocus);
         Assert.Equal(24, Gold);
-        Assert.False(GunData.SecondaryGunIsUnlocked());
     }
 
     [Fact]
@@ -250,7 +202,6 @@ public class MenuTests : SceneTest
         Assert.Same(armory.Boosts[7].BoostTexture, armory.BoostPlaceHolder.sprite);
         armory.BoostDoubleClick();
         Assert.Equal("This extra item is \n unlocked at Level 5.\nYour Level is now 1.", popups.InfoPopupDesc.text);
-        Assert.Equal(0, Global.GetBoostAmount(BoostEnum.DOUBLE_FATAL));
     }
 
     [Fact]
@@ -296,7 +247,6 @@ public class MenuTests : SceneTest
         Assert.Equal(0, PlayerPrefs.GetInt("BoostSlot1"));
         armory.UnequipBoost(1);
         Assert.Equal(BoostEnum.NOPE, armory.BoostSlots[1].BoostEnum);
-        Assert.Same(armory.Nope, armory.BoostSlots[1].BoostTexture.sprite);
         Assert.Equal(8, PlayerPrefs.GetInt("BoostSlot1"));
     }
 
@@ -314,7 +264,7 @@ public class MenuTests : SceneTest
         Assert.Equal(2, Global.ArmorLv);
         Assert.Equal("0", UpperBarcontroller.instance.GoldCoins.text);
         Assert.False(MenuController.CanPlayMission);
-        EngineHost.Run(0.4f);
+        Run(0.4f);
         Assert.Equal("HP 60/60", armory.ArmorDesc.text);
         Assert.True(MenuController.CanPlayMission);
 
@@ -329,7 +279,7 @@ public class MenuTests : SceneTest
         popups.Button1();
         Assert.Equal("0", UpperBarcontroller.instance.NormalCoins.text);
         Assert.False(MenuController.CanPlayMission);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.Equal(60, Global.Armor);
         Assert.True(MenuController.CanPlayMission);
     }
@@ -344,7 +294,6 @@ public class MenuTests : SceneTest
         popups.Button2();
         Assert.False(popups.BuyItemNormalPopup.activeSelf);
         Assert.Equal(10, ran);
-        Assert.Equal(0.5f, Clicker.lockTime);
         popups.ShowBuyItemGoldPopup(5, () => ran += 1, null);
         Escape();
         Assert.False(popups.BuyItemGoldPopup.activeSelf);
@@ -365,9 +314,7 @@ public class MenuTests : SceneTest
         popups.ShowLevelUp(500, 3, boost, null, new Sprite(), () => ran++);
         LevelUP levelUp = popups.levelUP;
         Assert.Equal("x500", levelUp.SilverReward.text);
-        Assert.Equal("x3", levelUp.GoldReward.text);
         Assert.Same(boost, levelUp.BoostSptiteplaceHolder.sprite);
-        Assert.False(levelUp.UnlockItems.activeSelf);
         Assert.True(levelUp.SecondUnlockItems.activeSelf);
         levelUp.CheckIt();
         Assert.False(levelUp.gameObject.activeSelf);

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static UnityEngine.EngineHost;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -9,7 +10,7 @@ public abstract class SceneTest
 {
     protected SceneTest()
     {
-        EngineHost.Reset();
+        Reset();
         GameController.isPause = GameController.inGame = false;
         Global.BackAction = null;
         MenuController.IsTutorial = false;
@@ -22,6 +23,9 @@ public abstract class SceneTest
         AdManager.gameCount = AdManagerExample.gameCount = 0;
     }
 
+    protected static decimal Silver { get { return Unibiller.GetCurrencyBalance("NormalCoins"); } }
+    protected static decimal Gold { get { return Unibiller.GetCurrencyBalance("GoldCoins"); } }
+
     /// <summary>Adds a script to a new object and wires it before it wakes, as a scene does.</summary>
     protected static T Make<T>(Action<T> wire = null, string name = null) where T : Component
     {
@@ -31,6 +35,12 @@ public abstract class SceneTest
         if (wire != null) wire(component);
         go.SetActive(true);
         return component;
+    }
+
+    protected static void Escape()
+    {
+        PressKey(KeyCode.Escape);
+        Step();
     }
 
     protected static GameObject Obj(string name = "obj", bool active = true)

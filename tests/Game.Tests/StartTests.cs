@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static UnityEngine.EngineHost;
 
 public class StartTests : SceneTest
 {
@@ -8,23 +9,23 @@ public class StartTests : SceneTest
 
     public StartTests()
     {
-        EngineHost.SceneLoader = loaded.Add;
+        SceneLoader = loaded.Add;
     }
 
     [Fact]
     public void TheSplashPlaysItsSoundThenLoadsTheNextSceneAfterItsDelay()
     {
         StartScene start = Scenes.BuildSplash(Scenes.Game);
-        EngineHost.Step();
+        Step();
         Assert.True(Unibiller.Initialised);
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
         Assert.False(start.SkipButton.activeSelf);
         Assert.False(start.Sound.isPlaying);
-        EngineHost.Run(0.5f);
+        Run(0.5f);
         Assert.True(start.Sound.isPlaying);
-        EngineHost.Run(2.4f);
+        Run(2.4f);
         Assert.Empty(loaded);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.Equal(new[] { Scenes.Game }, loaded);
         Assert.Equal(Scenes.Game, Application.loadedLevelName);
         Assert.True(start == null);
@@ -35,10 +36,10 @@ public class StartTests : SceneTest
     {
         PlayerPrefs.SetInt("TutorialDone", 1);
         StartScene start = Scenes.BuildSplash(Scenes.Game);
-        EngineHost.Step();
+        Step();
         Assert.True(start.SkipButton.activeSelf);
         start.Skip();
-        EngineHost.Run(4f);
+        Run(4f);
         Assert.Equal(new[] { Scenes.Game }, loaded);
     }
 }
