@@ -70,15 +70,20 @@ public static class MoPubUniversal
 
     public static void DestroyBanner() { Banner = null; }
 
-    public static void RequestInterstitial(string adUnitId)
+    static void Request(HashSet<string> ready, string adUnitId, Action received, Action failed)
     {
         if (!Online)
         {
-            Raise(InterstitialReceiveFailedEvent);
+            Raise(failed);
             return;
         }
-        interstitials.Add(adUnitId);
-        Raise(InterstitialReceivedEvent);
+        ready.Add(adUnitId);
+        Raise(received);
+    }
+
+    public static void RequestInterstitial(string adUnitId)
+    {
+        Request(interstitials, adUnitId, InterstitialReceivedEvent, InterstitialReceiveFailedEvent);
     }
 
     public static bool IsInterstitialReady(string adUnitId) { return interstitials.Contains(adUnitId); }
@@ -91,13 +96,7 @@ public static class MoPubUniversal
 
     public static void RequestVideoInterstitial(string adUnitId)
     {
-        if (!Online)
-        {
-            Raise(VideoInterstitialReceiveFailedEvent);
-            return;
-        }
-        videos.Add(adUnitId);
-        Raise(VideoInterstitialReceivedEvent);
+        Request(videos, adUnitId, VideoInterstitialReceivedEvent, VideoInterstitialReceiveFailedEvent);
     }
 
     public static bool IsVideoInterstitialReady(string adUnitId) { return videos.Contains(adUnitId); }

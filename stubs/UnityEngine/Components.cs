@@ -10,7 +10,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         bool playing;
         float startsAt;
 
