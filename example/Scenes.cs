@@ -10,7 +10,7 @@ public static class Scenes
     public const string Splash = "Splash";
     public const string Game = "Game";
 
-    static GameObject Obj(string name, bool active = true, Component parent = null)
+    public static GameObject Obj(string name, bool active = true, Component parent = null)
     {
         GameObject go = new GameObject(name);
         if (parent != null) go.transform.parent = parent.transform;

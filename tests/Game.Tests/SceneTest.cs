@@ -45,9 +45,7 @@ public abstract class SceneTest
 
     protected static GameObject Obj(string name = "obj", bool active = true)
     {
-        GameObject go = new GameObject(name);
-        go.SetActive(active);
-        return go;
+        return Scenes.Obj(name, active);
     }
 
     protected static TextMesh Text(string name = "text")
