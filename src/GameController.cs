@@ -553,7 +553,7 @@ public class GameController : MonoBehaviour {
     IEnumerator EndGame()
     {
         // EndGame is the single path for win, loss, exit and the Facebook run. Win or loss is
-        // decided only by player HP.
+        // decided only by player HP, truncated as the death check does.
         guicontroller.GameInterface.SetActive(false);
         
 
@@ -596,7 +596,7 @@ public class GameController : MonoBehaviour {
             Global.Headshots += Headshots;
             Global.CriticalHits += CriticalHits;
 
-            if (playercontroller.HP <= 0)
+            if ((int)playercontroller.HP <= 0)
             {
                 Global.MissionDDone++;
                 gameplayMissionStatus.Lose();

@@ -1,6 +1,7 @@
 // Stand-in for the MoPub ad network SDK (not the SDK): no ad is fetched or shown. A request
 // succeeds while Application.internetReachability is reachable and fails when not, ready flags
-// are kept per ad unit id, and the events fire at once.
+// are kept per ad unit id, and the events fire at once, but Init reports the connection state
+// on the next frame, as it is then.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -48,10 +49,10 @@ public static class MoPubUniversal
 
     static void Raise(Action e) { if (e != null) e(); }
 
-    /// <summary>Reports the connection state, "true" or "false".</summary>
+    /// <summary>Reports the connection state, "true" or "false", on the next frame.</summary>
     public static void Init()
     {
-        if (ConnectionAvailableStateEvent != null) ConnectionAvailableStateEvent(Online ? "true" : "false");
+        EngineHost.NextFrame(() => { if (ConnectionAvailableStateEvent != null) ConnectionAvailableStateEvent(Online ? "true" : "false"); });
     }
 
     // Inches from the screen's pixels at a baseline density of 160 per inch.

@@ -84,6 +84,7 @@ namespace UnityEngine
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+        static readonly List<Action> messages = new List<Action>();
         internal static int frame;
         static KeyCode queuedKey;
         static Vector3? queuedClick;
@@ -102,6 +103,9 @@ namespace UnityEngine
         /// <summary>A key press, seen by the next frame.</summary>
         public static void PressKey(KeyCode key) { queuedKey = key; }
 
+        /// <summary>A native plugin's message to the scripts, delivered on the next frame after Start.</summary>
+        public static void NextFrame(Action message) { messages.Add(message); }
+
         static bool IsLive(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 
         static MonoBehaviour[] Live() { return objects.ToArray().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(IsLive).ToArray(); }
@@ -112,7 +116,7 @@ namespace UnityEngine
                 if (b.started && IsLive(b)) b.Call(message);
         }
 
-        /// <summary>One frame: Start, input, Update, coroutines, due Invokes, render, OnGUI, then due destroys.</summary>
+        /// <summary>One frame: Start, plugin messages, input, Update, coroutines, due Invokes, render, OnGUI, then due destroys.</summary>
         public static void Step(float deltaTime = 1f / 30f)
         {
             frame++;
@@ -132,6 +136,9 @@ namespace UnityEngine
                 IEnumerator routine = b.Call("Start") as IEnumerator;
                 if (routine != null) b.StartCoroutine(routine);
             }
+            Action[] delivered = messages.ToArray();
+            messages.Clear();
+            foreach (Action message in delivered) message();
             RaycastHit hit;
             if (Input.click && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
                 hit.collider.gameObject.SendMessage("OnMouseDown");
@@ -161,6 +168,7 @@ namespace UnityEngine
             invokes.Clear();
             routines.Clear();
             destroys.Clear();
+            messages.Clear();
             frame = 0;
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = 0;
             Time.timeScale = 1;

@@ -38,6 +38,8 @@ public class AdTests : SceneTest
     {
         InstantVideo video = MakeVideo();
         Make<AdManager>();
+        Step();
+        Assert.True(TapjoySample.Connected);
         Assert.True(AdManager.IsEntryInterstitialReady());
         Assert.Equal("YOUR_BANNER_TABLET_AD_UNIT_ID", AdManager.bannerAdUnitId);
         Run(2.9f);
@@ -66,8 +68,10 @@ public class AdTests : SceneTest
         Assert.False(AdManager.ShouldWaitForAd());
 
         Run(5f);
+        Assert.False(TapjoySample.Connected);
         Online(true);
         MoPubUniversal.Init();
+        Step();
         Assert.True(AdManager.internetConnected);
         Assert.True(TapjoySample.Connected);
         Run(7.9f);
@@ -83,6 +87,7 @@ public class AdTests : SceneTest
 
         Online(false);
         MoPubUniversal.Init();
+        Step();
         Assert.False(AdManager.internetConnected);
     }
 

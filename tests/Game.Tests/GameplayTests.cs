@@ -133,7 +133,7 @@ public class GameplayTests : SceneTest
     {
         if (cancel) Unibiller.CreditBalance("GoldCoins", 5);
         GameController game = Play();
-        game.playercontroller.HP = 0;
+        game.playercontroller.HP = 0.5f;
         Step();
         if (cancel) game.ReviveCancel();
         Step();
