@@ -168,7 +168,7 @@ public class AdManager : MonoBehaviour
 	void VideoAdReceived()
 	{
 		InstantVideo.SetHasAd(true);
-		InstantVideo.instance.SetCanShow(true);
+		InstantVideo.CanShowPromo(true);
 	}
 	
 	void VideoInterstitialAdClosed()

@@ -143,6 +143,7 @@ public class AdManagerDebug : MonoBehaviour
         {
             // Also starts the on-screen countdown through showClicked.
             interstitialDelay = inGameInterstitialDelay;
+            timeToShowAd = interstitialDelay;
             Invoke("ShowInterstitialAfterDelay", interstitialDelay);
             showClicked = true;
         }
@@ -232,13 +233,13 @@ public class AdManagerDebug : MonoBehaviour
 
     void VideoAdReceived()
     {
-        // Announces the ad only once it reports ready; needs InstantVideo.instance to exist.
+        // Announces the ad only once it reports ready.
         if (MoPubUniversal.IsVideoInterstitialReady(_videoAdUnitId))
         {
 
             InstantVideo.SetHasAd(true);
 
-            InstantVideo.instance.SetCanShow(true);
+            InstantVideo.CanShowPromo(true);
         }
 
     }

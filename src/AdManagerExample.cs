@@ -139,10 +139,10 @@ public class AdManagerExample : MonoBehaviour
 
     void VideoAdReceived()
     {
-        // Both calls need InstantVideo.instance to exist.
+        // Without an InstantVideo in the scene, hasAd is kept for the next one to show.
         InstantVideo.SetHasAd(true);
 
-        InstantVideo.instance.SetCanShow(true);
+        InstantVideo.CanShowPromo(true);
     }
 
     void VideoInterstitialAdClosed()

@@ -41,12 +41,15 @@ public class InstantVideo : MonoBehaviour, IClickable {
     }
 
     /// <summary>
-    /// Needs instance to be set by Awake before it is called.
+    /// Without an instance, only hasAd is kept; the next one's Awake shows it.
     /// </summary>
     public static void SetHasAd(bool _hasAd)
     {
         hasAd = _hasAd;
-        instance.Refresh();
+        if (instance)
+        {
+            instance.Refresh();
+        }
     }
 
     public void Refresh()
@@ -127,12 +130,20 @@ public class InstantVideo : MonoBehaviour, IClickable {
 
         iTween.Stop(gameObject);
         isVisible = false;
+        // The hidden place is the anchor moved by xMoveOffset and yMoveOffset.
+        Vector3 hiddenPosition = targetAnchor.transform.localPosition + new Vector3(xMoveOffset, yMoveOffset, 0f);
 
         if (!instant)
         {
             iTween.Stop(gameObject);
+            iTween.MoveTo(gameObject, iTween.Hash("position", hiddenPosition, "time", 1f, "oncompletetarget", gameObject, "oncomplete", "SetVisibleState", "oncompleteparams", false));
 
             isMoving = true;
+        }
+        else
+        {
+            transform.localPosition = hiddenPosition;
+            SetVisibleState(false);
         }
 
     }

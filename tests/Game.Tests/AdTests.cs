@@ -9,7 +9,7 @@ public class AdTests : SceneTest
     ShineAdColony shine;
     PopupController popup;
 
-    // The video button at (0,-3,0) with its anchor at the origin, its glow, shine and popup.
+    // The video button hidden at (0,-3,0) below its anchor at the origin, its glow, shine and popup.
     InstantVideo MakeVideo()
     {
         GameObject anchor = Obj("anchor");
@@ -19,7 +19,7 @@ public class AdTests : SceneTest
         return Make<InstantVideo>(v =>
         {
             v.targetAnchor = anchor; v.glow = glow; v.Shine = shine; v.popupController = popup;
-            v.transform.position = new Vector3(0, -3, 0);
+            v.transform.position = new Vector3(0, v.yMoveOffset = -3, 0);
             v.gameObject.AddComponent<BoxCollider>();
         });
     }
@@ -36,7 +36,6 @@ public class AdTests : SceneTest
     [Fact]
     public void AdManagerRequestsEntryAtOnceAndVideoAfter3sAndIsKeptAcrossLoads()
     {
-        InstantVideo video = MakeVideo();
         Make<AdManager>();
         Step();
         Assert.True(TapjoySample.Connected);
@@ -46,6 +45,7 @@ public class AdTests : SceneTest
         Assert.False(InstantVideo.hasAd);
         Run(0.2f);
         Assert.True(InstantVideo.hasAd);
+        InstantVideo video = MakeVideo();
         Assert.True(glow.activeSelf);
         Assert.True(AdManager.ShouldWaitForAd());
 
@@ -190,8 +190,8 @@ public class AdTests : SceneTest
     public void AdManagerExampleShowsTheInterstitialAfterItsDelay()
     {
         AdManagerExample.entryInterstitialDelay = 1.5f;
-        InstantVideo video = MakeVideo();
         Make<AdManagerExample>();
+        InstantVideo video = MakeVideo();
         Assert.True(InstantVideo.hasAd);
 
         AdManagerExample.ShowDelayedAd();
@@ -227,7 +227,6 @@ public class AdTests : SceneTest
     public void AdManagerDebugButtonsDoTheirCalls()
     {
         AdManagerDebug.inGameInterstitialDelay = 0;
-        MakeVideo();
         TextMesh idle = Text(), delay = Text(), countdown = Text();
         Make<AdManagerDebug>(d =>
         {
@@ -301,10 +300,13 @@ public class AdTests : SceneTest
         Tap(640, 360);
         Assert.Equal(5m, Unibiller.GetCurrencyBalance(gold));
         Assert.Equal("5", bar.GoldCoins.text);
+        Assert.False(video.shown);
         MoPubUniversal.RewardAmount = "abc";
+        Run(1.1f);
         Tap(640, 360);
         Assert.Equal(7m, Unibiller.GetCurrencyBalance(gold));
         MoPubUniversal.WatchVideoToEnd = false;
+        Run(1.1f);
         Tap(640, 360);
         Assert.Equal(7m, Unibiller.GetCurrencyBalance(gold));
         Assert.Equal("7", bar.GoldCoins.text);

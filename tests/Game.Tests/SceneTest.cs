@@ -20,6 +20,7 @@ public abstract class SceneTest
         FacebookUnity.RunFromFaceBook = false;
         Clicker.lockTime = 0;
         InstantVideo.hasAd = false;
+        InstantVideo.instance = null;
         AdManager.gameCount = AdManagerExample.gameCount = 0;
     }
 
