@@ -41,7 +41,7 @@ public class AdManagerDebug : MonoBehaviour
     void Awake()
     {
         // Keeps the screen awake while testing.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         MoPubUniversal.Init();
         MoPubUniversal.BannerReceiveFailedEvent += BannerReceiveFailed;
@@ -156,7 +156,7 @@ public class AdManagerDebug : MonoBehaviour
 
         if (GUI.Button(new Rect(Xpos, Ypos, width, height), "Get video ad amount"))
         {
-            string amount = MoPubUniversal.GetVideoAdsRewardAmount();
+            MoPubUniversal.GetVideoAdsRewardAmount();
         }
 
         if (GUI.Button(new Rect(Xpos, Ypos += yOffset, width, height), "Delay +5"))

@@ -127,8 +127,7 @@ public class GameController : MonoBehaviour {
         // in EndGame.
         if (DailyRewardController.CanGetDailyReward())
         {
-            int i = DailyRewardController.GetRewardNo();
-            dailyReward = (DailyRewardEnum)i;
+            dailyReward = (DailyRewardEnum)DailyRewardController.GetRewardNo();
             DailyRewardController.GetReward();
 
             switch (dailyReward)
@@ -183,11 +182,9 @@ public class GameController : MonoBehaviour {
 
         GunCamera.SetActive(false);
 
-        float wait = 0f;
-
         IIntroOutro introoutro = (IIntroOutro)IntroOutro.GetComponent(typeof(IIntroOutro));
 
-        wait = introoutro.Intro();
+        float wait = introoutro.Intro();
 
         // StartMission runs when the intro clip ends. SkipIntroOutro cancels this Invoke so
         // StartMission does not run twice.
@@ -225,11 +222,9 @@ public class GameController : MonoBehaviour {
 
         GunCamera.SetActive(false);
 
-        float wait = 0f;
-
         IIntroOutro introoutro = (IIntroOutro)IntroOutro.GetComponent(typeof(IIntroOutro));
 
-        wait = introoutro.Outro();
+        float wait = introoutro.Outro();
 
         // StartEndGame runs when the outro ends, unless SkipIntroOutro cancels it first.
         Invoke("StartEndGame", wait);
@@ -707,8 +702,7 @@ public class GameController : MonoBehaviour {
                 guicontroller.skull.SetActive(true);
                 guicontroller.time.SetActive(false);
                 // spawn Boss
-                int guid = MissionData.MissionToRun;
-                GameObject go = (GameObject)Instantiate(Bosses[guid % 2], BossSpawnPlaceHolder.transform.position, BossSpawnPlaceHolder.transform.rotation);
+                GameObject go = (GameObject)Instantiate(Bosses[MissionData.MissionToRun % 2], BossSpawnPlaceHolder.transform.position, BossSpawnPlaceHolder.transform.rotation);
                 BossToKill = go.GetComponent<BossController>();
                 break;
         }
