@@ -239,9 +239,9 @@ public class MissionArmory : MonoBehaviour, IPane
             }
 
             // The loop returns at the first slot already holding this boost or the first slot
-            // whose enum is 0. A later duplicate is never reached, and when every slot is full
+            // that is NOPE. A later duplicate is never reached, and when every slot is full
             // nothing changes.
-            if((int)BoostSlots[i].BoostEnum == 0)
+            if(BoostSlots[i].BoostEnum == BoostEnum.NOPE)
             {
                 BoostSlots[i].BoostTexture.sprite = BoostPlaceHolder.sprite;
                 BoostSlots[i].BoostEnum = Boost;
@@ -427,7 +427,7 @@ public class MissionArmory : MonoBehaviour, IPane
 
             if(!BoostData.GetBoostSlotUnlocked(i) && i != 0)
             {
-                // LOCK is not 0, so EquipBoost's empty-slot test skips this slot. Slot 0 is never
+                // LOCK is not NOPE, so EquipBoost's empty-slot test skips this slot. Slot 0 is never
                 // locked here.
                 BoostSlots[i].BoostEnum = BoostEnum.LOCK; //so it will not be proccest
                 BoostSlots[i].BoostTexture.sprite = Boosts[9].BoostTexture;
